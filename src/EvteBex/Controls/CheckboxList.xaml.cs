@@ -218,7 +218,8 @@ namespace EvteBex.Controls
 
         private void LB_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            if (SelectionChanged != null)
+                SelectionChanged(this, e);
         }
     }
 }
