@@ -127,7 +127,9 @@ namespace EvteBex.Controls
             ObservableCollection<Object> AO = new ObservableCollection<Object>();
             for (int i = 0; i < LB.Items.Count; i++)
                 AO.Add(LB.Items[i]);
-            LB.Items.Clear();
+            // Items can be cleared only while no ItemsSource is in use; setting one replaces it.
+            if (LB.ItemsSource == null)
+                LB.Items.Clear();
             LB.ItemsSource = AO;
         }
         #endregion
@@ -160,13 +162,12 @@ namespace EvteBex.Controls
 
         private void LB_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Space && LB.Items.Count > 0)
+            if (e.Key == Key.Space && LB.Items.Count > 0 && LB.SelectedItem != null)
             {
                 CheckboxListItem cbli = (CheckboxListItem)LB.SelectedItem;
                 cbli.IsChecked = !(cbli.IsChecked);
-                OnChangedMarkedObjectsList();
-                // Setting the visible CheckBox also raises Checked or Unchecked when the value
-                // changes, which runs CheckBox_Checked.
+                // Setting the visible CheckBox raises Checked or Unchecked when the value changes,
+                // and CheckBox_Checked then raises ChangedMarkedObjectsList.
                 DependencyObject dependencyObject = LB.ItemContainerGenerator.ContainerFromItem(LB.SelectedItem);
                 GetCheckBox(dependencyObject).IsChecked = cbli.IsChecked;
             }
