@@ -35,10 +35,8 @@ namespace System.Windows.Automation
         /// </summary>
         private static MethodInfo GetInvokeInfo()
         {
-            Assembly s = Assembly.GetExecutingAssembly();
-            Type t = s.GetType("MS.Internal.Automation.ElementUtil");
-            MethodInfo mi = t.GetMethod("Invoke", BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic);
-            return mi;
+            Type t = Assembly.GetExecutingAssembly().GetType("MS.Internal.Automation.ElementUtil");
+            return t.GetMethod("Invoke", BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic);
         }
 
         private static Object ElementUtil_Invoke(Peers.AutomationPeer peer, DispatcherOperationCallback callback, Object param)
@@ -70,8 +68,7 @@ namespace System.Windows.Automation
             {
                 // Recomputed on every access. Instance is ignored for a static method, but Public
                 // is needed.
-                MethodInfo mi = typeof(LegacyIAccessibleProviderWrapper).GetMethod("Wrap", BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
-                return mi;
+                return typeof(LegacyIAccessibleProviderWrapper).GetMethod("Wrap", BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public);
             }
         }
         // ILegacyIAccessibleProvider
@@ -80,7 +77,7 @@ namespace System.Windows.Automation
             _iface.DoDefaultAction();
         }
 
-        private Object GetDoDefaultAction(Object unused)
+        private Object ExecuteDoDefaultAction(Object unused)
         {
             _iface.DoDefaultAction();
             return null;
@@ -233,11 +230,11 @@ namespace System.Windows.Automation
             _iface.Select(flagsSelect);
         }
 
-        private Object ExecuteSelect(Object unused)
+        private Object ExecuteSelect(Object param)
         {
             // The parameter carries the selection flags as a boxed int. Any other type throws on
             // unboxing.
-            _iface.Select((int)unused);
+            _iface.Select((int)param);
             return null;
         }
 
